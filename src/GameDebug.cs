@@ -26,4 +26,8 @@ public class GameDebug
     public static string GOOGLEPLAY_URL              = "market://details?id=com.fenvenix.pickdog";
     public static string DERBYVEGAS_GOOGLEPLAY_URL   = "market://details?id=com.welvabex.derbyvegas";
     public static string DERBYVEGAS_PACKAGE          = "com.welvabex.derbyvegas";
+    /// <summary>
+    /// The game server's time address; the host points it at its server.
+    /// </summary>
+    public static string SERVER_TIME_URL             = "http://localhost:8080/time";
 }

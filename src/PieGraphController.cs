@@ -41,8 +41,7 @@ public class PieGraphController : MonoBehaviour {
             m_listArrowTr[a].duration = 0.5f;
 			m_listArrowTr[a].enabled = true;
             m_listArrowTr[a].ResetToBeginning();
-            // The "##" format prints nothing for 0, so a zero value shows "%" alone.
-            m_listArrowTr[a].transform.parent.Find("label_value").GetComponent<UILabel>().text = (valList[a] * 100f).ToString("##") + "%";
+            m_listArrowTr[a].transform.parent.Find("label_value").GetComponent<UILabel>().text = (valList[a] * 100f).ToString("0") + "%";
         }
     }
 

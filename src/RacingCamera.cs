@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameDefine;
 
 /// <summary>
 /// Shows the dog from fixed points in turn, one per m_MoveTime seconds of race time, then follows

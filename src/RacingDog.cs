@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameDefine;
 
 /// <summary>
 /// Moves a dog along its track spline so that its distance at each moment matches the simulated

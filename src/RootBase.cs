@@ -245,6 +245,10 @@ public class RootBase : MonoBehaviour
 
     public void SetBackground(string textureName)
     {
+        if (null == m_BackgroundTexture && null != transform.Find("Background"))
+        {
+            m_BackgroundTexture = transform.Find("Background").GetComponent<UITexture>();
+        }
         if(null == m_BackgroundTexture)
         {
             return;

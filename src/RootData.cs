@@ -205,8 +205,9 @@ public class RootData : MonoBehaviour
 	
 	public void SetCheetServerTime(int addTime)
 	{
-		// Shifts the server clock by whole seconds, but this method does not set bCheetServerTime.
+		// Shifts the server clock by whole seconds and keeps the shift through later syncs.
 		instance.m_ServerStartTime += addTime;
+		instance.bCheetServerTime = true;
 	}
 	
 	/// <summary>
@@ -257,9 +258,8 @@ public class RootData : MonoBehaviour
 	
 	public void ShowAdsModal()
 	{
-		// A roll in 0..79 is compared with ADS_PERSENT, so the chance is ADS_PERSENT/80 rather
-		// than a percentage out of 100.
-		int randIndex = UnityEngine.Random.Range(0, 80);
+		// A roll in 0..99 is compared with ADS_PERSENT, a percentage.
+		int randIndex = UnityEngine.Random.Range(0, 100);
 
 		if(randIndex < GameDefine.ADS_PERSENT)
 		{
@@ -657,7 +657,7 @@ public class RootData : MonoBehaviour
 		}
 		
 		// Linear rescale of each slot. Example POF1: x*2.1/1.8 + 3.2 - 3.3833, so x = 1.8 maps to
-		// 2.0167.
+		// 1.9167.
 		승리배당["POF1"] = 승리배당["POF1"] * 2.1 / 1.7999999999999998 + 3.2 - 3.3833333333333337;
 		승리배당["POF2"] = 승리배당["POF2"] * 4.699999999999999 / 3 + 7.6 - 10.496666666666664;
 		승리배당["POF3"] = 승리배당["POF3"] * 6.2 / 4.7 + 10 - 11.872340425531915;

@@ -1,0 +1,7 @@
+public enum E_PROTOCOLDEFINE : ushort
+{
+    MSG_TEST = 1,
+    MSG_LOGIN_INFO,
+    MSG_LOGIN_CREATE,
+    MSG_LOGIN_GUEST_CREATE,
+}

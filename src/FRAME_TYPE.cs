@@ -1,0 +1,6 @@
+public enum FRAME_TYPE
+{
+    Main,
+    Sub,
+    Modal,
+}
