@@ -127,6 +127,19 @@ namespace UnityEngine
             return (T)(object)GetComponent(typeof(T));
         }
 
+        public T[] GetComponents<T>()
+        {
+            List<T> list = new List<T>();
+            foreach (Component component in m_components)
+            {
+                if (component is T && !component.m_destroyed)
+                {
+                    list.Add((T)(object)component);
+                }
+            }
+            return list.ToArray();
+        }
+
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Engine.SceneObjects())
