@@ -14,10 +14,6 @@ namespace UnityEngine
         internal bool m_isAsset;
         private Transform m_transform;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, null)
         {
         }

@@ -53,11 +53,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
-        }
-
         internal virtual void OnDestroyObject()
         {
             m_destroyed = true;
