@@ -1,6 +1,7 @@
 // Starts the game as the Unity player would: the ENTRY scene, or the scene the first argument
 // names, then one command a line from standard input until the input ends or the game quits.
 using System;
+using System.IO;
 using UnityEngine;
 
 public static class Program
@@ -15,5 +16,9 @@ public static class Program
             Host.Command(line);
         }
         Host.Server.Stop();
+        if (Directory.Exists(Application.persistentDataPath))
+        {
+            Directory.Delete(Application.persistentDataPath, true);
+        }
     }
 }

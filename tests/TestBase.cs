@@ -30,5 +30,9 @@ public abstract class TestBase : IDisposable
     {
         Console.SetOut(m_console);
         Engine.Reset();
+        if (Directory.Exists(Application.persistentDataPath))
+        {
+            Directory.Delete(Application.persistentDataPath, true);
+        }
     }
 }
