@@ -38,7 +38,7 @@ public static class Host
         setting.mResoultion = new Vector2(720, 1280);
     }
 
-    static GameObject Child(GameObject parent, string name)
+    public static GameObject Child(GameObject parent, string name)
     {
         GameObject child = new GameObject(name);
         child.transform.parent = parent.transform;

@@ -5,13 +5,6 @@ using Xunit;
 
 public class ComponentTests : TestBase
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child;
-    }
-
     static List<string> Changes(System.Func<string> read, int frames)
     {
         List<string> seen = new List<string> { read() };
@@ -50,7 +43,7 @@ public class ComponentTests : TestBase
         GameObject go = new GameObject("Loading");
         UIPanel panel = go.AddComponent<UIPanel>();
         LoadingObject loading = go.AddComponent<LoadingObject>();
-        loading.mLoadingSprite = Child(go, "Spinner").AddComponent<UISprite>();
+        loading.mLoadingSprite = Host.Child(go, "Spinner").AddComponent<UISprite>();
 
         loading.StartLoading();
         Assert.Equal(100, panel.depth);
@@ -75,9 +68,9 @@ public class ComponentTests : TestBase
         List<UILabel> labels = new List<UILabel>();
         for (int i = 0; i < 2; i++)
         {
-            GameObject slot = Child(go, "Slot" + i);
-            labels.Add(Child(slot, "label_value").AddComponent<UILabel>());
-            pie.m_listArrowTr.Add(Child(slot, "Arrow").AddComponent<TweenRotation>());
+            GameObject slot = Host.Child(go, "Slot" + i);
+            labels.Add(Host.Child(slot, "label_value").AddComponent<UILabel>());
+            pie.m_listArrowTr.Add(Host.Child(slot, "Arrow").AddComponent<TweenRotation>());
         }
         Engine.Step();
         Assert.Equal("0%", labels[1].text);
@@ -107,7 +100,7 @@ public class ComponentTests : TestBase
         RecycleListItem template = prefab.AddComponent<RecycleListItem>();
         template.m_background = prefab.AddComponent<UISprite>();
         template.m_background.height = 40;
-        RecycleScrollView list = Child(view, "List").AddComponent<RecycleScrollView>();
+        RecycleScrollView list = Host.Child(view, "List").AddComponent<RecycleScrollView>();
         list.m_scrollView = scroll;
         list.m_itemPrefab = prefab;
         list.m_cellHeight = 40;

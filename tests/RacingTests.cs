@@ -5,13 +5,6 @@ using Xunit;
 
 public class RacingTests : TestBase
 {
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child;
-    }
-
     static void Clip(Animation animation, string name, float length)
     {
         AnimationClip clip = new AnimationClip();
@@ -23,11 +16,11 @@ public class RacingTests : TestBase
     public void HorseWaitsAtItsGateRunsItsSectionsToTheGoalAndIsRemoved()
     {
         GameObject go = new GameObject("Horse");
-        ParticleSystem dust = Child(go, "DustStorm").AddComponent<ParticleSystem>();
-        Child(go, "Rider_Bip01");
+        ParticleSystem dust = Host.Child(go, "DustStorm").AddComponent<ParticleSystem>();
+        Host.Child(go, "Rider_Bip01");
         foreach (string part in new string[] { "horse_chun", "rider_cap", "rider_polygon", "horse_body" })
         {
-            Child(go, part).AddComponent<Renderer>();
+            Host.Child(go, part).AddComponent<Renderer>();
         }
         AudioSource audio = go.AddComponent<AudioSource>();
         Animation animation = go.AddComponent<Animation>();
@@ -39,10 +32,10 @@ public class RacingTests : TestBase
 
         GameObject spline = new GameObject("Spline");
         Clip(spline.AddComponent<Animation>(), "Take 001", 60f);
-        GameObject box = Child(spline, "Box01");
+        GameObject box = Host.Child(spline, "Box01");
         box.transform.position = new Vector3(10f, 0f, 5f);
         box.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-        Child(box, "Box02");
+        Host.Child(box, "Box02");
         UISprite cap = new GameObject("Cap").AddComponent<UISprite>();
         SimulatorRecodedData record = new SimulatorRecodedData { hno = 3, S1T = 1, S2T = 1, S3T = 1, S4T = 1, G1T = 1 };
         RootData.instance.CUR_RACE_DISTANCE = 1000;
