@@ -66,9 +66,9 @@ public static class Host
         new GameObject("Root").AddComponent<RootGame>();
         GameObject cameraObject = new GameObject("RacingCamera");
         RacingCamera racingCamera = cameraObject.AddComponent<RacingCamera>();
-        GameObject point1 = Child(cameraObject, "Point1");
+        GameObject point1 = new GameObject("Point1");
         point1.transform.position = new Vector3(-20, 8, -20);
-        GameObject point2 = Child(cameraObject, "Point2");
+        GameObject point2 = new GameObject("Point2");
         point2.transform.position = new Vector3(20, 8, -20);
         racingCamera.m_listPoint.Add(point1.transform);
         racingCamera.m_listPoint.Add(point2.transform);

@@ -49,7 +49,7 @@ public class iTween : MonoBehaviour
         GameObject fade = GameObject.Find(CameraFadeName);
         if (fade == null)
         {
-            Debug.LogError("iTween Error: You must first add a camera fade object with CameraFadeAdd() before attempting to use camera fading.");
+            Debug.LogError("iTween: there is no screen-fade object to fade; CameraFadeAdd makes one");
             return;
         }
         iTween tween = fade.GetComponent<iTween>();

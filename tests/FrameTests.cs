@@ -146,11 +146,19 @@ public class FrameTests : TestBase
         }
         Assert.Equal(7, dogs.Count);
 
+        Transform racingCamera = Object.FindObjectOfType<RacingCamera>().transform;
+        RacingDog winner = dogs.Find(dog => dog.m_DogRacingData.hno == RootData.instance.CUR_RANK_LIST[0]);
         Dictionary<int, int> goalFrame = new Dictionary<int, int>();
         FrameModalAlert alert = null;
         for (int frame = 0; frame < 2000 && alert == null; frame++)
         {
             Engine.Step();
+            float raceTime = Time.time - RootData.instance.m_fSimulStartTime;
+            Vector3 shot = raceTime < 5 ? new Vector3(-20, 8, -20) : raceTime < 10 ? new Vector3(20, 8, -20) : winner.m_CameraPos.position;
+            if (System.Math.Abs(raceTime - 5) > 0.1f && System.Math.Abs(raceTime - 10) > 0.1f)
+            {
+                Assert.True(Vector3.Distance(shot, racingCamera.position) < 0.01f, "camera at " + racingCamera.position + " after " + raceTime + " s");
+            }
             foreach (RacingDog dog in dogs)
             {
                 if (dog.m_RacingHorseState >= RacingHorseState.Goal && !goalFrame.ContainsKey(dog.m_DogRacingData.hno))

@@ -78,7 +78,7 @@ namespace UnityEngine
             AnimationState state = this[name];
             if (state == null)
             {
-                Debug.LogError("The animation state " + name + " could not be played because it couldn't be found!");
+                Debug.LogError("Cannot play " + name + ": this animation has no clip by that name");
                 return false;
             }
             foreach (AnimationState other in m_states.Values)

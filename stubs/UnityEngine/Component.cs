@@ -132,7 +132,7 @@ namespace UnityEngine
             }
             if (method == null)
             {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                Debug.LogError("Cannot start " + methodName + " as a coroutine: no such method");
                 return null;
             }
             IEnumerator routine = (IEnumerator)method.Invoke(this, value == null ? null : new object[] { value });

@@ -54,7 +54,7 @@ namespace UnityEngine
             Action build;
             if (!s_scenes.TryGetValue(name, out build))
             {
-                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+                Debug.LogError("No scene is registered under the name " + name);
                 return;
             }
             foreach (GameObject go in SceneObjects())

@@ -173,7 +173,7 @@ namespace UnityEngine
             }
             if (!found)
             {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+                Debug.LogError("No component on " + name + " takes the message " + methodName);
             }
         }
 
