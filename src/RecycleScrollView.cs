@@ -32,7 +32,7 @@ public class RecycleScrollView : MonoBehaviour
 		int count = 0;
 		for (int i = startIndex; i < dataList.Count; i++)
 		{
-			if (i >= m_viewSize) {break;}
+			if (count >= m_viewSize) {break;}
 			InitItemWidthIndex(i, count);
 			count++;
 		}

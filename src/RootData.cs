@@ -495,12 +495,11 @@ public class RootData : MonoBehaviour
 			string str = "OP";
 			int num = i + 1;
 			str = str + num.ToString();
-			// A negative o_p is later raised to 1. Setting a value for an existing key while
-			// enumerating throws on older .NET runtimes.
+			// A negative o_p is later raised to 1.
 			오즈.Add(str, listCopy[i].tableData.o_p);
 		}
 		
-		foreach(KeyValuePair<string, double> pair in 오즈)
+		foreach(KeyValuePair<string, double> pair in new List<KeyValuePair<string, double>>(오즈))
 		{
 			if(pair.Value < 0)
 			{

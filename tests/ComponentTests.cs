@@ -89,8 +89,7 @@ public class ComponentTests : TestBase
         return list.transform.GetChild(number).GetComponent<RecycleListItem>();
     }
 
-    [Fact]
-    public void RecycleListMovesRowsLeavingTheClipAPoolLengthOnAndBack()
+    static RecycleScrollView List(ArrayList data, int startIndex)
     {
         GameObject view = new GameObject("ScrollView");
         view.AddComponent<UIPanel>().baseClipRegion = new Vector4(0f, -120f, 100f, 280f);
@@ -105,13 +104,24 @@ public class ComponentTests : TestBase
         list.m_itemPrefab = prefab;
         list.m_cellHeight = 40;
         list.m_extraBuffer = 3;
+        list.Init(data, startIndex);
+        return list;
+    }
+
+    [Fact]
+    public void RecycleListMovesRowsLeavingTheClipAPoolLengthOnAndBack()
+    {
         ArrayList data = new ArrayList();
         for (int i = 0; i < 30; i++)
         {
             data.Add("entry " + i);
         }
 
-        list.Init(data, 0);
+        RecycleScrollView later = List(data, 5);
+        Assert.Equal(new object[] { "entry 5", "entry 14" }, new object[] { Row(later, 0).m_data, Row(later, 9).m_data });
+
+        RecycleScrollView list = List(data, 0);
+        UIScrollView scroll = list.m_scrollView;
         Assert.Equal(10, list.transform.childCount);
         Assert.Equal("entry 9", Row(list, 9).m_data);
 
