@@ -71,31 +71,31 @@ public class RacingDog : MonoBehaviour
 					m_OldPos = transform.position;
 					// Eases toward the spline point, offset sideways by m_fSidePos, rather than
 					// jumping onto it.
-					Vector3 LookPos = Vector3.Slerp(m_OldPos, 
-					                                m_Target.transform.position - transform.right * m_fSidePos, Time.deltaTime * 2.0f);
-					transform.position = LookPos;
+					Vector3 newPos = Vector3.Slerp(m_OldPos, 
+					                               m_Target.transform.position - transform.right * m_fSidePos, Time.deltaTime * 2.0f);
+					transform.position = newPos;
 					// The spline clip is stopped, replayed and sampled at a chosen time, so the
 					// path point comes from distance, not from the clip's own playback.
 					m_trackAni.Stop();
 					
-					float fs;
+					float diff;
 					if(currentSection == 0)
-						fs = _elapsedTime;
+						diff = _elapsedTime;
 					else
-						fs = _elapsedTime - m_listSectionSpeed[currentSection-1].m_fSectionTime;				
+						diff = _elapsedTime - m_listSectionSpeed[currentSection-1].m_fSectionTime;				
 					m_fMoveDistance = 0;									
 					// Distance is the sum of finished sections plus time in the current one times
 					// its speed; e.g. 200 m done, 2 s at 20 m/s gives 240 m.
 					for(int a=0; a<currentSection; a++){
 						m_fMoveDistance += m_listSectionSpeed[a].m_fDistance;
 					}					
-					m_fMoveDistance += fs * m_listSectionSpeed[currentSection].m_fSpeed;
+					m_fMoveDistance += diff * m_listSectionSpeed[currentSection].m_fSpeed;
 					
 					m_trackAni.Play("Take 001");	
 					// Maps distance to clip time on the assumption that the clip spans the whole
 					// race distance.
-					float pt = m_splineTime * (m_fMoveDistance/RootData.instance.CUR_RACE_DISTANCE);
-					m_trackAni["Take 001"].time = pt;				
+					float playTime = m_splineTime * (m_fMoveDistance/RootData.instance.CUR_RACE_DISTANCE);
+					m_trackAni["Take 001"].time = playTime;				
 					
 					DoAI(Time.deltaTime);	
 					// Kept so the straight run after the finish carries on at about the same
@@ -115,11 +115,11 @@ public class RacingDog : MonoBehaviour
 	/// </summary>
 	void DoAI(float fET)
 	{
-		int a = 0;// 0 : stable, 1 : ascend, -1:descend
+		int iDirect = 0;// 0 : stable, 1 : ascend, -1:descend
 		// Within AI_CHANGE_DISTANCE of the finish the dog stays in its lane unless a dog close
 		// ahead or behind is nearly in line on the lower side.
 		if (m_fMoveDistance >= RootData.instance.CUR_RACE_DISTANCE - GameDefine.AI_CHANGE_DISTANCE) {
-			a = 0;
+			iDirect = 0;
 			for(int b=0; b<m_listOthers.Count; b++)
 			{
 				if(
@@ -128,7 +128,7 @@ public class RacingDog : MonoBehaviour
 				{
 					if(m_fSidePos >= m_listOthers[b].m_fSidePos -1.0f && m_fSidePos <= m_listOthers[b].m_fSidePos+1.0f && m_fSidePos <= m_listOthers[b].m_fSidePos)
 					{
-						a = -1;
+						iDirect = -1;
 					}
 				}
 			}
@@ -140,17 +140,17 @@ public class RacingDog : MonoBehaviour
 				   && m_fSidePos >= m_listOthers[b].m_fSidePos-0.8f
 				   	&& m_fSidePos <= m_listOthers[b].m_fSidePos+0.8f && m_fSidePos <= m_listOthers[b].m_fSidePos)
 				{
-					a = -1;
+					iDirect = -1;
 				}
 			}						
 			
-			if (a == 1) {
+			if (iDirect == 1) {
 				// up				
 				m_fSideSpeed += fET;
 				if (m_fSideSpeed > 0.3f) {
 					m_fSideSpeed = 0.3f;
 				}
-			} else if (a == -1) {
+			} else if (iDirect == -1) {
 				// down				
 				m_fSideSpeed -=fET;
 				if (m_fSideSpeed < -0.3f) {
@@ -189,7 +189,7 @@ public class RacingDog : MonoBehaviour
 		{
 			// Before the final stretch the default is to move up; a dog alongside stops that, and
 			// one even closer sideways turns it into a move down.
-			a = 1;
+			iDirect = 1;
 			
 			for(int b=0; b<m_listOthers.Count; b++)
 			{
@@ -198,7 +198,7 @@ public class RacingDog : MonoBehaviour
 				   && m_fSidePos >= m_listOthers[b].m_fSidePos-0.8f
 				   && m_fSidePos <= m_listOthers[b].m_fSidePos+0.8f && m_fSidePos <= m_listOthers[b].m_fSidePos)
 				{
-					a = 0;
+					iDirect = 0;
 				}				
 			}
 			for(int b=0; b<m_listOthers.Count; b++)
@@ -208,16 +208,16 @@ public class RacingDog : MonoBehaviour
 				   && m_fSidePos >= m_listOthers[b].m_fSidePos-0.6f
 				   	&& m_fSidePos <= m_listOthers[b].m_fSidePos+0.6f && m_fSidePos <= m_listOthers[b].m_fSidePos)
 				{
-					a = -1;
+					iDirect = -1;
 				}
 			}
-			if (a == 1) {
+			if (iDirect == 1) {
 				// up				
 				m_fSideSpeed += fET;
 				if (m_fSideSpeed > 0.3f) {
 					m_fSideSpeed = 0.3f;
 				}
-			} else if (a == -1) {
+			} else if (iDirect == -1) {
 				// down				
 				m_fSideSpeed -=fET;
 				if (m_fSideSpeed < -0.3f) {
@@ -299,9 +299,9 @@ public class RacingDog : MonoBehaviour
         m_splineTime = m_trackAni.GetClip("Take 001").length;
         m_trackAni.Stop();
 
-        m_Target = (Transform)goSpline.transform.Find("Box01");		
+        m_Target = goSpline.transform.Find("Box01");		
         this.transform.position = m_Target.position + m_Target.right * GameDefine.HORSE_INIT_SIDE_POS - m_Target.right * GameDefine.HORSE_INIT_SIDE_INTERVAL * m_iIndex - m_Target.up * 0.7f;
-        m_CameraPos = (Transform)m_Target.Find("Box02");
+        m_CameraPos = m_Target.Find("Box02");
         m_fSidePos = GameDefine.HORSE_INIT_SIDE_POS - GameDefine.HORSE_INIT_SIDE_INTERVAL * m_iIndex;
 			
 		
@@ -309,13 +309,13 @@ public class RacingDog : MonoBehaviour
         // zero or less ends the sections.
         for (int a=1; a < 10; a++)
         {
-            float fst = float.Parse(racingData.simulData.GetType().GetField("S" + a.ToString() + "T").GetValue(racingData.simulData).ToString());
-            if (fst <= 0.0f)
+            float sectionTime = float.Parse(racingData.simulData.GetType().GetField("S" + a.ToString() + "T").GetValue(racingData.simulData).ToString());
+            if (sectionTime <= 0.0f)
             {
                 break;
             }
             else {
-                float fSectionTime = fst;
+                float fSectionTime = sectionTime;
                 RacingSectionSpeed rss = new RacingSectionSpeed();
                 int _section = m_listSectionSpeed.Count;
                 if(_section > 0){
@@ -330,7 +330,7 @@ public class RacingDog : MonoBehaviour
                 {
                     rss.m_fDistance = 100;
                 }
-                rss.m_fSpeed = rss.m_fDistance/fst;
+                rss.m_fSpeed = rss.m_fDistance/sectionTime;
                 m_listSectionSpeed.Add(rss);
             }
 			
@@ -365,5 +365,5 @@ public class RacingSectionSpeed
 {	
 	public float m_fSpeed;
 	public float m_fSectionTime;
-	public float m_fDistance = 200;
+	public float m_fDistance = GameDefine.SECTION_DISTANCE;
 }
