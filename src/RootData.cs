@@ -228,22 +228,19 @@ public class RootData : MonoBehaviour
 	{
 		// Seconds are counted from 1970-01-01 with an unspecified DateTimeKind, so ToLocalTime
 		// treats the value as local time.
-		DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0).AddSeconds(time);
-		return dt;
+		return new DateTime(1970, 1, 1, 0, 0, 0).AddSeconds(time);
 	}
 	
 	public static double ParseTime(DateTime dateTime)
 	{
 		// The integer division truncates to whole seconds before the result becomes a double.
 		// Example: 15.9 s of ticks gives 15.
-		double t = (dateTime.Ticks - (new DateTime(1970, 1, 1, 0, 0, 0)).Ticks) / 10000000;
-		return t;
+		return (dateTime.Ticks - (new DateTime(1970, 1, 1, 0, 0, 0)).Ticks) / 10000000;
 	}
 	
 	public static double ParseTimeByString(string date)
 	{
-		DateTime dt = DateTime.Parse(date);
-		return ParseTime(dt);
+		return ParseTime(DateTime.Parse(date));
 	}
 
 	public void GoPickDogMarket()
@@ -280,7 +277,7 @@ public class RootData : MonoBehaviour
 		List<HorseRunTableData> listSel = MgrTable.GetList<HorseRunTableData>();
 		List<int> listInx = new List<int>();
 		
-		int dogCnt = 7;
+		int dogCnt = GameDefine.MAX_DOG_NUM;
 		// Picks one r_i band for the whole field (<25, 25-49, 50-74, >=75), so all seven dogs come
 		// from the same band.
 		int randomRange = UnityEngine.Random.Range(0, 4);
@@ -292,18 +289,18 @@ public class RootData : MonoBehaviour
 			dogdata.simulData.hno = i + 1;
 			
 			int randomIndex;
-			bool bool2 = false;
+			bool bInBand = false;
 			do
 			{
 				// Draws again until the row is unused and lies in the chosen band. The loop never
 				// ends if the band holds fewer than seven rows.
 				randomIndex = UnityEngine.Random.Range(0, listSel.Count);
-				bool2 = false;
+				bInBand = false;
 				if(randomRange == 0)
 				{
 					if(listSel[randomIndex].r_i < 25)
 					{
-						bool2 = true;
+						bInBand = true;
 					}				
 					
 				}
@@ -311,7 +308,7 @@ public class RootData : MonoBehaviour
 				{
 					if(listSel[randomIndex].r_i >= 25 && listSel[randomIndex].r_i < 50)
 					{
-						bool2 = true;
+						bInBand = true;
 					}				
 					
 				}
@@ -319,7 +316,7 @@ public class RootData : MonoBehaviour
 				{
 					if(listSel[randomIndex].r_i >= 50 && listSel[randomIndex].r_i < 75)
 					{
-						bool2 = true;
+						bInBand = true;
 					}				
 					
 				}
@@ -327,12 +324,12 @@ public class RootData : MonoBehaviour
 				{
 					if(listSel[randomIndex].r_i >= 75)
 					{
-						bool2 = true;
+						bInBand = true;
 					}				
 					
 				}
 				
-			}while(listInx.Contains(randomIndex) | bool2 == false);
+			}while(listInx.Contains(randomIndex) | bInBand == false);
 			
 			dogdata.tableData = listSel[randomIndex];
 			listInx.Add(randomIndex);
@@ -342,7 +339,6 @@ public class RootData : MonoBehaviour
 			// Each run type splits t_c into the three S1T..S3T sections and t_g into S4T and G1T.
 			// The three t_c fractions add up to about 1, for example 0.36856 + 0.2981 + 0.33333 =
 			// 0.99999.
-			float T_CG = dogdata.tableData.t_c + dogdata.tableData.t_g + dogdata.tableData.rec2;
 			if(dogdata.tableData.h_k.Equals(HorseRunTypeDefine.Sun))
 			{
 				dogdata.simulData.S1T = dogdata.tableData.t_c * 0.36856f;
@@ -492,11 +488,8 @@ public class RootData : MonoBehaviour
 		{
 			returnData.listHorseNum.Add(listCopy[i].hno.ToString());
 			
-			string str = "OP";
-			int num = i + 1;
-			str = str + num.ToString();
 			// A negative o_p is later raised to 1.
-			오즈.Add(str, listCopy[i].tableData.o_p);
+			오즈.Add("OP" + (i + 1), listCopy[i].tableData.o_p);
 		}
 		
 		foreach(KeyValuePair<string, double> pair in new List<KeyValuePair<string, double>>(오즈))
@@ -933,12 +926,6 @@ public class RootData : MonoBehaviour
 		if(순서별확정배당률.ContainsKey("ROF14"))
 		{
 			승리배당["POF14"] = 토타 / 순서별확정배당률["ROF14"];
-		}
-		
-		double sum2 = 0;
-		foreach(KeyValuePair<string, double> pair in 순서별확정배당률)
-		{
-			sum2 += pair.Value;
 		}
 		
 		returnData.dicRof = new Dictionary<string, double> (순서별확정배당률);
