@@ -37,9 +37,7 @@ public class AdManager : MonoBehaviour
 
     public void requestBannerView()
     {
-        string adUnitId = "";
-
-        adUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/BANNER_AD_UNIT_ID";
+        string adUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/BANNER_AD_UNIT_ID";
         bannerView_gameplay = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
         AdRequest request = new AdRequest.Builder().Build();
         bannerView_gameplay.LoadAd(request);
@@ -71,9 +69,7 @@ public class AdManager : MonoBehaviour
     
     public void requestInterstitialView()
     {
-        string adUnitId = "";
-
-        adUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/INTERSTITIAL_AD_UNIT_ID";
+        string adUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/INTERSTITIAL_AD_UNIT_ID";
         interstitalView = new InterstitialAd(adUnitId);
         AdRequest request = new AdRequest.Builder().Build();
         interstitalView.LoadAd(request);
