@@ -43,19 +43,19 @@ public class AppSetting : MonoBehaviour
     {
         Vector2 originResolutionRatio = GetResolutionRatio(resolution);
 
-        Vector3 wolrdCanvasSize = new Vector3(resolution.x / originResolutionRatio.x, resolution.y / originResolutionRatio.y);
+        Vector3 worldCanvasSize = new Vector3(resolution.x / originResolutionRatio.x, resolution.y / originResolutionRatio.y);
 
 
-        Vector2 virtualRadioCanvasSize = new Vector2(Screen.width / originResolutionRatio.x, Screen.height / originResolutionRatio.y);
+        Vector2 virtualRatioCanvasSize = new Vector2(Screen.width / originResolutionRatio.x, Screen.height / originResolutionRatio.y);
 
         float fixedSize = 1;
         // True exactly when Screen.width / Screen.height is below resolution.x / resolution.y.
-        if (virtualRadioCanvasSize.x < virtualRadioCanvasSize.y)
+        if (virtualRatioCanvasSize.x < virtualRatioCanvasSize.y)
         {
             // case of camera full vertical drawing
-            float cameraHorizontal = wolrdCanvasSize.y / virtualRadioCanvasSize.y;
-            float fixedHorizontal = virtualRadioCanvasSize.x * cameraHorizontal;
-            fixedSize = wolrdCanvasSize.x / fixedHorizontal;
+            float cameraHorizontal = worldCanvasSize.y / virtualRatioCanvasSize.y;
+            float fixedHorizontal = virtualRatioCanvasSize.x * cameraHorizontal;
+            fixedSize = worldCanvasSize.x / fixedHorizontal;
         }
 
         mCamera.orthographicSize = fixedSize;

@@ -67,15 +67,15 @@ public class DynamicLabel : MonoBehaviour {
 		label.text = UtilString.CommaFormat(value.ToString());
 	}
 
-	public void StartLabelSubtraction(UILabel label,long orgin,long goal)
+	public void StartLabelSubtraction(UILabel label,long origin,long goal)
 	{
 		SubtractLabel = label;
-		SubtractStart = orgin;
+		SubtractStart = origin;
 		SubtractEnd = goal;
 		PerDelay = TotalTime / SubtractNum;
 		// Ten steps over half a second gives a 0.05 s delay; e.g. 1000 down to 500 steps by 50.
 		// Gaps under 10 would divide to 0, so the step is floored at 1.
-		PerGap = (orgin - goal) / (long)SubtractNum;
+		PerGap = (origin - goal) / (long)SubtractNum;
 		if(PerGap < 1)
 			PerGap = 1;
 		StartCoroutine(SubtractValue());

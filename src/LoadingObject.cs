@@ -37,16 +37,16 @@ public class LoadingObject : MonoBehaviour {
     IEnumerator SpriteAction()
     {
 		mLoadingSprite.spriteName = "_common_loading_0";
-        int creatcount = 0;
+        int frameCount = 0;
         // Frames 0 to 9 repeat: once ten frames have been shown, i is reset to -1 and the loop
         // increments it back to 0, so it runs until StopCoroutine.
         for (int i = 0; i < 11; i++)
         {
             yield return new WaitForSeconds(0.05f);
             mLoadingSprite.spriteName = "_common_loading_" + i.ToString();
-            if (++creatcount == 10)
+            if (++frameCount == 10)
             {
-                creatcount = 0;
+                frameCount = 0;
                 i = -1;
             }
         }

@@ -33,7 +33,7 @@ public class RecycleScrollView : MonoBehaviour
 		for (int i = startIndex; i < dataList.Count; i++)
 		{
 			if (count >= m_viewSize) {break;}
-			InitItemWidthIndex(i, count);
+			InitItemWithIndex(i, count);
 			count++;
 		}
 		ResetPosition();
@@ -82,7 +82,7 @@ public class RecycleScrollView : MonoBehaviour
 									// rows near the tail stay where they are.
 									if (i + m_viewSize < m_dataList.Count && i > -1)
 									{
-										PrepareItemWidthIndex(item, i + m_viewSize, i);
+										PrepareItemWithIndex(item, i + m_viewSize, i);
 									}
 								}
 						   }
@@ -110,7 +110,7 @@ public class RecycleScrollView : MonoBehaviour
 									// head are not moved before the first entry.
 									if (i - m_viewSize > -1 && i < m_dataList.Count)
 									{
-										PrepareItemWidthIndex(item, i - m_viewSize, i);
+										PrepareItemWithIndex(item, i - m_viewSize, i);
 									}
 								}
 							}
@@ -132,12 +132,12 @@ public class RecycleScrollView : MonoBehaviour
 		}
 	}
 
-	private void InitItemWidthIndex (int dataIndex, int itemIndex)
+	private void InitItemWithIndex (int dataIndex, int itemIndex)
 	{
 		RecycleListItem item = GetPool();
 		item.m_itemNumber = itemIndex;
 		item.m_dataIndex = dataIndex;
-		PopulateItemWidthIndex(item, dataIndex);
+		PopulateItemWithIndex(item, dataIndex);
 		// m_dataTracker maps a data index to its pool slot; each data index appears at most once,
 		// otherwise Add throws.
 		m_inActiveList[itemIndex] = item;
@@ -149,7 +149,7 @@ public class RecycleScrollView : MonoBehaviour
 	/// Shifting by m_viewSize cells moves the row exactly one pool length, so with 28 rows of 40
 	/// units a row jumps 1120 units.
 	/// </summary>
-	private void PrepareItemWidthIndex (RecycleListItem item , int newIndex, int oldIndex)
+	private void PrepareItemWithIndex (RecycleListItem item , int newIndex, int oldIndex)
 	{
 		if (newIndex < oldIndex)
 		{
@@ -174,14 +174,14 @@ public class RecycleScrollView : MonoBehaviour
 			}
 		}
 		item.m_dataIndex = newIndex;
-		PopulateItemWidthIndex(item, newIndex);
+		PopulateItemWithIndex(item, newIndex);
 		// The new key must be added before the old one is removed because the slot number is read
 		// from the old entry.
 		m_dataTracker.Add(newIndex, m_dataTracker[oldIndex]);
 		m_dataTracker.Remove(oldIndex);
 	}
 
-	private void PopulateItemWidthIndex (RecycleListItem item, int dataIndex)
+	private void PopulateItemWithIndex (RecycleListItem item, int dataIndex)
 	{
 		item.name = "item_" + item.m_itemNumber + "_" + dataIndex;
 		item.SetData(m_dataList[dataIndex], dataIndex);
@@ -245,7 +245,7 @@ public class RecycleScrollView : MonoBehaviour
 			item.transform.localPosition = new Vector3(0f, 0f, 0f);
 			item.transform.localScale = new Vector3(1f, 1f, 1f);
 			SetPool(item);
-			// Reserves one null slot per pooled row so InitItemWidthIndex can assign slots by
+			// Reserves one null slot per pooled row so InitItemWithIndex can assign slots by
 			// index.
 			m_inActiveList.Add(null);
 		}
